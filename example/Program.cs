@@ -65,7 +65,6 @@ public static class Program {
 		c.SpeedR2 = 90f;
 		c.Rotation228 = new Vector3 (0, 0, 1);
 		c.direction = new Vector3 (0, 1);
-		c.Player = ship;
 		c.HyperAmmo = 3f;
 		c.VectorHyper = new Vector3 (0, 50);
 		c.Bulletspawner228 = Spawner (ship, 4);
@@ -112,7 +111,6 @@ public static class Program {
 		circling.SpeedR = 45;
 
 		TurretSeeker seeker = Make ("Seeker", 200, -100).AddComponent<TurretSeeker> ();
-		seeker.player = Engine.scene[0].transform;
 		seeker.Enemy = Make ("SeekerEnemy", 200, -120, 3, "Bullet").transform;
 		seeker.Mooving = new Vector3 (-1, 0);
 		seeker.Speed = 5;

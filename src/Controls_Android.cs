@@ -21,15 +21,15 @@ public class Controls_Android : MonoBehaviour {
 		GUI.Label (new Rect (25, 25, 75, 50), "Ammo: " + ammo);
 		GUI.Label (new Rect (25, 50, 100, 50), "HyperJumps: " + HyperAmmo);
 		// RepeatButton reports true on every GUI event while it is held, so rotation and thrust
-		// are applied once per OnGUI call, which can be several times a frame.
-		if (GUI.RepeatButton (new Rect (Screen.width/20, Screen.height/2+Screen.height/4, 90, 90), "Left")){
+		// are applied on Repaint alone, once a frame.
+		if (GUI.RepeatButton (new Rect (Screen.width/20, Screen.height/2+Screen.height/4, 90, 90), "Left") && Event.current.type == EventType.Repaint){
 			transform.Rotate (Rotation228, SpeedR2*Time.deltaTime);
 		}
-		if (GUI.RepeatButton (new Rect (Screen.width/20*3, Screen.height/2+Screen.height/4, 90, 90), "Right")){
+		if (GUI.RepeatButton (new Rect (Screen.width/20*3, Screen.height/2+Screen.height/4, 90, 90), "Right") && Event.current.type == EventType.Repaint){
 			transform.Rotate (Rotation228, SpeedR1*Time.deltaTime);
 
 		}
-		if (GUI.RepeatButton (new Rect (Screen.width/10*9, Screen.height/2, 90, 90), "Forward")){
+		if (GUI.RepeatButton (new Rect (Screen.width/10*9, Screen.height/2, 90, 90), "Forward") && Event.current.type == EventType.Repaint){
 			transform.Translate (direction*Speed*Time.deltaTime);
 
 		}

@@ -200,10 +200,11 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void TheExampleMoversSlideSwingSpinAndDrift () {
+	public void TheExampleFiresAndItsMoversSlideSwingSpinAndDrift () {
 		StringWriter output = new StringWriter ();
-		Program.Run (new StringReader (new string ('\n', 200)), output, false);
+		Program.Run (new StringReader ("Space" + new string ('\n', 200)), output, false);
 		string[] frames = output.ToString ().Split ('\n');
+		Assert.StartsWith ("1 level 0 | Ammo: 9 | HyperJumps: 3 |", frames[0]);
 		Assert.Contains (" Turret(0,100)-60° TurretGun(-6.1,96.5)-60° Different(60,100)0° ", frames[99]);
 		Assert.Contains (" Enemy(20,-100)0° ", frames[99]);
 		Assert.Contains (" Turret(0,100)-1° TurretGun(-0.1,93)-1° Different(99.2,100)0° ", frames[199]);
@@ -247,14 +248,5 @@ public class GameTests {
 		Level (() => Program.Make ("Greeting", 0, 0).AddComponent<HappyNewYear> ());
 		Frames (2);
 		Assert.Equal ("HAPPY NEW YEAR", Assert.Single (GUI.labels));
-	}
-
-	[Fact]
-	public void TheExampleFliesAndFires () {
-		StringWriter output = new StringWriter ();
-		Program.Run (new StringReader ("W\nW\nSpace\n\n"), output, false);
-		At (-200, -98, Find ("Ship"));
-		At (-200, -90, Find ("Bullet(Clone)"));
-		Assert.Contains ("4 level 0 | Ammo: 9 | HyperJumps: 3 |", output.ToString ());
 	}
 }

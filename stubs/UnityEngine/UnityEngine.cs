@@ -10,6 +10,10 @@ namespace UnityEngine;
 
 public enum KeyCode { A, D, W, Space, LeftShift }
 
+public enum EventType { Layout, Repaint }
+
+public record Event (EventType type) { public static Event current; }
+
 public record struct Vector3 (float x, float y, float z = 0) {
 	public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z);
 	public static Vector3 operator - (Vector3 a, Vector3 b) => a + -b;
@@ -195,12 +199,12 @@ public static class Engine {
 		}
 	}
 
-	// One frame with these keys held: Start, FixedUpdate, contacts, Update, coroutines, OnGUI, then due destroys and level load.
+	// One frame with these keys held: Start, FixedUpdate, contacts, Update, coroutines, OnGUI per EventType (labels are the last
+	// pass's, a release goes to the first), then due destroys and level load.
 	public static void Frame (params KeyCode[] keys) {
 		now += Time.deltaTime;
 		Input.previous = Input.held;
 		Input.held = new HashSet<KeyCode> (keys);
-		GUI.labels.Clear ();
 		Send ("Start", false);
 		Send ("FixedUpdate");
 		List<Collider2D> cs = All<Collider2D> ();
@@ -219,8 +223,12 @@ public static class Engine {
 			routines.Remove (r);
 			if (r.owner) Run (r.owner, r.routine);
 		}
-		Send ("OnGUI");
-		GUI.previousTouch = GUI.touch;
+		foreach (EventType e in Enum.GetValues<EventType> ()) {
+			GUI.labels.Clear ();
+			Event.current = new Event (e);
+			Send ("OnGUI");
+			GUI.previousTouch = GUI.touch;
+		}
 		foreach (var d in destroys.Where (d => d.due <= now + 1e-4).ToList ()) {
 			destroys.Remove (d);
 			Remove (d.obj);

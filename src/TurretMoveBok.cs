@@ -20,10 +20,10 @@ public class TurretMoveBok : MonoBehaviour {
 		// each leg lasts duration seconds.
 		Speed = -Speed;
 		yield return new WaitForSeconds (duration);
-		return228();
+		returnTimer();
 	}
 	
-	void return228 (){
+	void returnTimer (){
 		StartCoroutine (TurretTimerMoving());
 	}
 }

@@ -21,10 +21,10 @@ public class Turret_rotate : MonoBehaviour {
 		// the configured Speed sign.
 		Speed = -Speed;
 		yield return new WaitForSeconds (duration);
-		return228();
+		returnTimer();
 	}
 	
-	void return228 (){
+	void returnTimer (){
 		StartCoroutine (TurretTimerRotation());
 	}
 
